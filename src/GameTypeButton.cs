@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class GameTypeButton : MonoBehaviour 
+{
+    public Game.GameTypeEnum GameType;
+
+    void OnClick()
+    {
+        Game.GameType = GameType;
+        Application.LoadLevel("Game");
+    }
+}

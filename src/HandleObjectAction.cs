@@ -1,0 +1,198 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Sits on the character's trigger. It shows the action button near tagged objects; when pressed,
+/// it scores the object, runs its Interaction and locks the controls for a time set by the tag.
+/// </summary>
+public class HandleObjectAction : MonoBehaviour
+{
+    public const string HitTag = "HitObject";
+    public const string ScratchTag = "ScratchObject";
+    public const string EatDrinkTag = "EatDrinkObject";
+    public const string SleepTag = "SleepObject";
+    public const string SwitchOnTag = "SwitchOnObject";
+    public const string HitWithPawTag = "HitWithPawObject";
+    public const string JumpAtTag = "JumpAtObject";
+    public const string RideOnTag = "RideObject";
+    public const string DriveOnTag = "DriveObject";
+    public const string MoveAwayTag = "MoveAwayObject";
+    public const string GiveItemTag = "GiveItemObject";
+    public const string DriveToTag = "DriveToObject";
+    public const string ClimbObjectTag = "ClimbObject";
+    public float NumSecsDelayScratch = 4f;
+    public float NumSecsDelayEat = 4f;
+    public float NumSecSleep = 4f;
+    public float NumSecSwitchOn = 4f;
+    public float NumSecHit = 4f;
+    public float NumSecJump = 4f;
+
+    public GameObject JoyStick;
+    public GameObject JumpButton;
+
+    bool hidingAction;
+
+    GameObject CurrentActionObject;
+    JoystickEventMecanim joystickEvent;
+    EasyJoystick easyJoystick;
+
+    void Start()
+    {
+
+        joystickEvent = GameObject.Find("CharController").GetComponent<JoystickEventMecanim>();
+        easyJoystick = JoyStick.GetComponent<EasyJoystick>();
+
+    }
+
+    /// <summary>
+    /// While the controls are locked, nearby objects must not bring the action button back.
+    /// </summary>
+    void OnTriggerEnter(Collider col)
+    {
+        if (!hidingAction)
+            HandleTrigger(col);
+    }
+
+    /// <summary>
+    /// Leaving some other tagged object does not hide the button for the current one.
+    /// </summary>
+    void OnTriggerExit(Collider col)
+    {
+        if(col.gameObject == CurrentActionObject) 
+            Game.GameInstance.ShowHideActionButton( false);
+    }
+    /// <summary>
+    /// Re-checked every physics step so the button returns after the lock ends while still inside
+    /// the trigger.
+    /// </summary>
+    void OnTriggerStay(Collider col)
+    {
+        if (!hidingAction)
+            HandleTrigger(col);
+    }
+
+    /// <summary>
+    /// Only these tags offer an action, and the last matching object becomes the one acted on.
+    /// </summary>
+    void HandleTrigger(Collider col)
+    {
+        if (col.tag == HandleObjectAction.HitTag || col.tag == HandleObjectAction.ScratchTag || col.tag == HandleObjectAction.EatDrinkTag || col.tag == HandleObjectAction.SleepTag
+            || col.tag == HandleObjectAction.SwitchOnTag || col.tag == HandleObjectAction.HitWithPawTag || col.tag == HandleObjectAction.JumpAtTag
+            || col.tag == HandleObjectAction.RideOnTag || col.tag == HandleObjectAction.DriveOnTag || col.tag == HandleObjectAction.MoveAwayTag
+            || col.tag == HandleObjectAction.GiveItemTag || col.tag == HandleObjectAction.DriveToTag || col.tag == HandleObjectAction.ClimbObjectTag)
+        {
+            Game.GameInstance.ShowHideActionButton( true);
+            CurrentActionObject = col.gameObject;
+
+        }
+    }
+
+    public void HandleAction() {
+        Debug.Log("HandleObjectAction HandleAction");
+
+        // Hidden first so quick repeated taps cannot act on the same object twice.
+        Game.GameInstance.ShowHideActionButton( false);
+        if (CurrentActionObject.GetComponent<ItemInteract>() != null) {
+            CurrentActionObject.GetComponent<ItemInteract>().HandleInteractionScore();
+        }
+
+        if (CurrentActionObject.GetComponent<Interaction>() != null)
+        {
+            CurrentActionObject.GetComponent<Interaction>().HandleInteraction();
+        }
+        // Timed actions lock the controls 0.1 s later and return them after the given number of
+        // seconds.
+        switch (CurrentActionObject.tag)
+        {
+            case ScratchTag:
+                GetComponent<CatSoundEffects>().PlayCatNoiseOnce();
+                Invoke("KillJoystick", 0.1f);
+                joystickEvent.Scratch(CurrentActionObject);
+                Invoke("ReturnControllers", NumSecsDelayScratch);
+
+                break;
+            case EatDrinkTag:
+                Invoke("KillJoystick", 0.1f);
+                joystickEvent.EatDrink(CurrentActionObject);
+                Invoke("ReturnControllers", NumSecsDelayEat);
+                break;
+            case SleepTag:
+                Invoke("KillJoystick", 0.1f);
+                joystickEvent.Sleep(CurrentActionObject);
+                Invoke("ReturnControllers", NumSecSleep);
+                break;
+            case SwitchOnTag:
+                joystickEvent.SwitchOnObject(CurrentActionObject);
+                Invoke("KillJoystick", 0.1f);
+                Invoke("ReturnControllers", NumSecSwitchOn);
+                break;
+            case HitWithPawTag:
+                joystickEvent.HitWithPaw(CurrentActionObject);
+                Invoke("KillJoystick", 0.1f);
+                Invoke("ReturnControllers", NumSecHit);
+                break;
+            case JumpAtTag:
+                joystickEvent.JumpAt(CurrentActionObject);
+                Invoke("KillJoystick", 0.1f);
+                Invoke("ReturnControllers", NumSecJump);
+                break;
+            case RideOnTag:
+                // 15 s unless the object sets its own time.
+                float rideInteractTime = 15;
+                if (CurrentActionObject.GetComponent<RideObjectInteraction>() != null)
+                {
+                    rideInteractTime = CurrentActionObject.GetComponent<RideObjectInteraction>().InteractTime;
+                }
+                Debug.Log(rideInteractTime);
+                Invoke("KillJoystick", 0.1f);
+                Invoke("ReturnControllers", rideInteractTime);
+                break;
+            case DriveOnTag:
+                // These leave the controls alone; any control change comes from the object's
+                // Interaction.
+                break;
+            case DriveToTag:
+                break;
+            case MoveAwayTag:
+                break;
+            case GiveItemTag:
+                break;
+            case ClimbObjectTag:
+                // The climb Speed is used as the lock time, 10 s by default.
+                float moveToPointTime = 10;
+                if (CurrentActionObject.GetComponent<ClimbObjectInteraction>() != null)
+                {
+                    moveToPointTime = CurrentActionObject.GetComponent<ClimbObjectInteraction>().Speed;
+                }
+                Invoke("KillJoystick", 0.1f);
+                Invoke("ReturnControllers", moveToPointTime);
+                break;
+
+
+        }
+
+
+    }
+
+    void KillJoystick()
+    {
+        Debug.Log("KillJoystick");
+        // hidingAction is set here rather than in HandleAction, so blocking starts 0.1 s after the
+        // press.
+        easyJoystick.enable = false;
+        easyJoystick.isActivated = false;
+        JumpButton.SetActive(false);
+        hidingAction = true;
+        Game.GameInstance.ShowHideActionButton( false);
+    }
+    void ReturnControllers()
+    {
+        Debug.Log("ReturnControllers");
+        // Also reactivates the JoyStick object, which other interactions may have hidden.
+        JoyStick.SetActive(true);
+        JumpButton.SetActive(true);
+        easyJoystick.enable = true;
+        easyJoystick.isActivated = true;
+        hidingAction = false;
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class Leaderboard : MonoBehaviour {
+	private string userName;
+	private GameObject ScorePanel;
+
+	// Use this for initialization
+	void Start () 
+	{
+
+	}
+
+	public void SaveScore()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RateButton : MonoBehaviour 
+{
+    void OnClick()
+    {
+        UniRate.Instance.OpenRatePage();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RestorePurchasesButton : MonoBehaviour 
+{
+    void Start () 
+    {
+	    gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class StopFollowingCollider : MonoBehaviour {
+	
+	void OnTriggerEnter(Collider col)
+	{
+		if(col.tag == "Player")
+		{
+			FollowYouInteraction [] followObjects =  FindObjectsOfType(typeof(FollowYouInteraction)) as FollowYouInteraction[];
+			foreach(var followObject in followObjects)
+			{
+				followObject.OutOfBounds();
+			}
+		}	
+		
+	}
+
+}
