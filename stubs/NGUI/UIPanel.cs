@@ -1,0 +1,6 @@
+// Stand-in for NGUI: a panel, only a marker component here.
+using UnityEngine;
+
+public class UIPanel : MonoBehaviour
+{
+}
