@@ -290,7 +290,7 @@ public class Game : MonoBehaviour
         Debug.Log("nextLevelName level name " + nextLevelName);
         // Progress must be strictly above MinLevelUnlock. The panel appears at most once per scene
         // load, and only for a level not yet unlocked.
-        if (LevelCompleteBar.value > MinLevelUnlock && !LevelUnlockShown && !string.IsNullOrEmpty(nextLevelName) && !IAPStoreManager.CheckUnlocked(IAPStoreManager.PlacePrefix + nextLevelName))
+        if (LevelCompleteBar.value > MinLevelUnlock && !LevelUnlockShown && !string.IsNullOrEmpty(nextLevelName) && !IAPStoreManager.CheckUnlocked((IAPStoreManager.PlacePrefix + nextLevelName).ToLower()))
         {
             LevelUnlockedPanel.SetActive(true);
             UILabel unlockLabel = LevelUnlockedPanel.transform.FindChildByName("LevelUnlockLabel").GetComponent<UILabel>();

@@ -12,5 +12,8 @@ public class Leaderboard : MonoBehaviour {
 
 	public void SaveScore()
 	{
+		userName = PlayerPrefs.GetString("LeaderboardUserName");
+		Debug.Log("Save score for " + userName);
+		LeaderboardServices.Instance.SaveScore(Application.loadedLevelName);
 	}
 }

@@ -433,10 +433,7 @@ public class StartUI : MonoBehaviour
 	
 	public void StartGame()
 	{
-		if (Accessories[currentAccIndex].name.ToLower() != "none")
-		{
-			Game.CurrentAccessory = Accessories[currentAccIndex].name;
-		}
+		Game.CurrentAccessory = Accessories[currentAccIndex].name;
         
 		if (IAPStoreManager.CheckUnlocked(currentItemId))
         {
