@@ -199,6 +199,7 @@ namespace UnityEngine
             foreach (GameObject g in Hierarchy(go).ToList())
                 foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList())
                 {
+                    if (active && !g.activeInHierarchy) continue;
                     if (active && !mb.awoken) Wake(mb);
                     else if (active && mb.enabled) mb.Message("OnEnable");
                     else if (!active && mb.awoken)
