@@ -155,7 +155,7 @@ public static class Program
         Engine.Step(CommandTime);
     }
 
-    // What a player would see of an object: its label text, sprite, bar value, else where it is.
+    // What a player would see of an object: its label text, sprite, bar value, panel, music, else where it is.
     static void Show(GameObject target)
     {
         StringBuilder seen = new StringBuilder(target.name);
@@ -174,7 +174,17 @@ public static class Program
         {
             seen.Append(" value " + bar.value.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
-        if (label == null && sprite == null && bar == null)
+        UIPanel panel = target.GetComponent<UIPanel>();
+        if (panel != null)
+        {
+            seen.Append(panel.enabled ? " panel shown" : " panel hidden");
+        }
+        AudioSource audio = target.GetComponent<AudioSource>();
+        if (audio != null)
+        {
+            seen.Append(audio.isPlaying ? " playing" : " not playing");
+        }
+        if (label == null && sprite == null && bar == null && panel == null && audio == null)
         {
             seen.Append(" at " + target.transform.position);
         }

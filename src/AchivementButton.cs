@@ -8,5 +8,6 @@ public class AchivementButton : MonoBehaviour
         {
             PlayGameServices.showAchievements();
         }
+        else Debug.Log("PlayGameServices.isSignedIn: not signed in");
     }
 }

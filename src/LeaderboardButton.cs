@@ -8,5 +8,6 @@ public class LeaderboardButton : MonoBehaviour
         {
             PlayGameServices.showLeaderboards();
         }
+        else Debug.Log("PlayGameServices.isSignedIn: not signed in");
     }
 }
