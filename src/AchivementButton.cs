@@ -8,6 +8,5 @@ public class AchivementButton : MonoBehaviour
         {
             PlayGameServices.showAchievements();
         }
-        else Debug.Log("PlayGameServices.isSignedIn: not signed in");
     }
 }

@@ -8,6 +8,5 @@ public class LeaderboardButton : MonoBehaviour
         {
             PlayGameServices.showLeaderboards();
         }
-        else Debug.Log("PlayGameServices.isSignedIn: not signed in");
     }
 }

@@ -244,7 +244,8 @@ public class MenuTests
         Send("ShowLeaderboards", "ShowAchievements");
         Click("UIRoot/Menu/LeaderboardButton");
         Click("UIRoot/Menu/AchivementButton");
-        Assert.Equal(4, Logged("PlayGameServices.isSignedIn: not signed in"));
+        Assert.Equal(2, Logged("PlayGameServices.isSignedIn: not signed in"));
+        Assert.Equal(0, Logged("Leaderboards ("));
 
         PlayGameServices.authenticate();
         Send("ShowLeaderboards");
