@@ -13,7 +13,7 @@ public static class Program
 
     const string Help =
         "commands: send <object> <method> [arg] | click <object> | enter|stay|exit <object> <other> | " +
-        "hit <object> <other> | key <KeyCode> | axis <h> <v> | wait <seconds> | show <object> | quit";
+        "hit <object> <other> | key <KeyCode> | axis <h> <v> | wait <seconds> | show <object> [animator parameter...] | quit";
 
     public static void Main(string[] args)
     {
@@ -143,7 +143,7 @@ public static class Program
                 {
                     return;
                 }
-                Show(target);
+                Show(target, words.GetRange(2, words.Count - 2));
                 return;
             case "help":
                 Console.WriteLine(Help);
@@ -155,14 +155,16 @@ public static class Program
         Engine.Step(CommandTime);
     }
 
-    // What a player would see of an object: its label text, sprite, bar value, else where it is.
-    static void Show(GameObject target)
+    // What a player would see of an object: its label text and alpha, sprite, bar value, where it
+    // is, and what the stand-ins keep: velocity, sound, stick, the named animator parameters.
+    static void Show(GameObject target, List<string> parameters)
     {
+        System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
         StringBuilder seen = new StringBuilder(target.name);
         UILabel label = target.GetComponent<UILabel>();
         if (label != null)
         {
-            seen.Append(" text '" + label.text + "'" + (label.enabled ? "" : " (disabled)"));
+            seen.Append(" text '" + label.text + "'" + (label.enabled ? "" : " (disabled)") + " alpha " + label.alpha.ToString(inv));
         }
         UISprite sprite = target.GetComponent<UISprite>();
         if (sprite != null)
@@ -172,11 +174,35 @@ public static class Program
         UIProgressBar bar = target.GetComponent<UIProgressBar>();
         if (bar != null)
         {
-            seen.Append(" value " + bar.value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            seen.Append(" value " + bar.value.ToString(inv));
         }
-        if (label == null && sprite == null && bar == null)
+        seen.Append(" at " + target.transform.position);
+        Rigidbody body = target.GetComponent<Rigidbody>();
+        if (body != null)
         {
-            seen.Append(" at " + target.transform.position);
+            seen.Append(" velocity " + body.velocity);
+        }
+        AudioSource audio = target.GetComponent<AudioSource>();
+        if (audio != null)
+        {
+            seen.Append(" sound " + (audio.isPlaying ? "playing" : "stopped") + " volume " + audio.volume.ToString(inv) + (audio.lastOneShot != null ? " last '" + audio.lastOneShot.name + "'" : ""));
+        }
+        EasyJoystick stick = target.GetComponent<EasyJoystick>();
+        if (stick != null)
+        {
+            seen.Append(" stick " + (stick.enable && stick.isActivated ? "on" : "off"));
+        }
+        Animator animator = target.GetComponentInChildren<Animator>();
+        foreach (string parameter in parameters)
+        {
+            if (animator != null)
+            {
+                seen.Append(" " + parameter + "=" + (animator.GetBool(parameter) ? "true" : animator.GetFloat(parameter).ToString(inv)));
+            }
+        }
+        if (Time.timeScale != 1)
+        {
+            seen.Append(" (time scale " + Time.timeScale.ToString(inv) + ")");
         }
         Console.WriteLine(seen);
     }

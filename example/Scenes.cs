@@ -228,6 +228,7 @@ public static class Scenes
 
         // The character: physics, controls, sounds and every pet (Game shows the chosen one).
         GameObject character = Make("CharController");
+        character.tag = "Player";
         character.AddComponent<Rigidbody>();
         character.AddComponent<CapsuleCollider>();
         character.AddComponent<AudioSource>();
@@ -294,7 +295,23 @@ public static class Scenes
         Item("ScratchPost", HandleObjectAction.ScratchTag, new Vector3(2, 0, 2)).gameObject.AddComponent<AchievementHandler>().AchivementName = "achievementUseScratchPost";
         Item("FoodBowl", HandleObjectAction.EatDrinkTag, new Vector3(-2, 0, 2));
         Item("Bed", HandleObjectAction.SleepTag, new Vector3(0, 0, 4));
-        Item("Pumpkin", HandleObjectAction.HitWithPawTag, new Vector3(3, 0, -2)).gameObject.AddComponent<AchievementHandler>().AchivementName = "achievementKnockOver10Pumpkins";
+        // The pumpkin also rolls when bumped; every bump counts towards its KnockOver10 achievement.
+        GameObject pumpkin = Item("Pumpkin", HandleObjectAction.HitWithPawTag, new Vector3(3, 0, -2)).gameObject;
+        AchievementHandler pumpkins = pumpkin.AddComponent<AchievementHandler>();
+        pumpkins.AchivementName = "achievementKnockOver10Pumpkins";
+        pumpkins.AchievementGroup = "Pumpkins";
+        pumpkin.AddComponent<Rigidbody>();
+        ItemCollision roll = pumpkin.AddComponent<ItemCollision>();
+        roll.ItemName = "Pumpkin Roll";
+        roll.CollisionScore = 5;
+        // Found by touching it, no button.
+        Item("Mouse", "Untagged", new Vector3(-4, 0, -4)).gameObject.AddComponent<ColliderInteractionTrigger>();
+        GameObject puppy = Make("Puppy");
+        puppy.transform.localPosition = new Vector3(-4, 0, 4);
+        puppy.AddComponent<BoxCollider>();
+        puppy.AddComponent<Animator>();
+        puppy.AddComponent<AudioSource>().clip = Clip("Bark");
+        puppy.AddComponent<PuppyFriend>();
         GameObject vase = Make("Vase");
         vase.transform.localPosition = new Vector3(-3, 1, -2);
         vase.AddComponent<BoxCollider>();
