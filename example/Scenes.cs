@@ -75,10 +75,10 @@ public static class Scenes
         GameObject pet = Make(name, parent);
         GameObject model = Make("Model", pet);
         model.AddComponent<Animator>();
-        Make("HatPoint", model);
-        Make("GlassesPoint", model);
-        Make("MoustachePoint", model);
         WearItems wearItems = Make("WearItems", pet).AddComponent<WearItems>();
+        wearItems.WearHatPoint = Make("HatPoint", model);
+        wearItems.WearGlassesPoint = Make("GlassesPoint", model);
+        wearItems.WearMoustachePoint = Make("MoustachePoint", model);
         wearItems.HatResizeRatio = 1;
         wearItems.GlassesRatio = 1;
         wearItems.MoustacheRatio = 1;
