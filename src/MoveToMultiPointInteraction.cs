@@ -47,7 +47,7 @@ public class MoveToMultiPointInteraction : Interaction
 
 			if(!string.IsNullOrEmpty(AnimOnArrival)){
 				Debug.Log("play idle " +AnimOnArrival);
-		        gameObject.GetComponent<Animator>().SetTrigger(AnimOnArrival);
+		        gameObject.GetComponentInChildren<Animator>().SetTrigger(AnimOnArrival);
 		    }
 			HandleFollowOnInteraction();
 		}
