@@ -76,6 +76,7 @@ namespace UnityEngine
             QuitRequested = false;
             Time.timeScale = 1;
             Time.time = 0;
+            RenderSettings.ambientLight = new Color(0.2f, 0.2f, 0.2f);
             Input.Clear();
             PlayerPrefs.Clear();
             Application.loadedLevelName = null;
