@@ -64,14 +64,13 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
     }
 
-    // Parameters as set; a trigger reads back as a true bool, as in Unity, until reset.
+    // Parameters as set; a trigger reads back as a true bool, as in Unity.
     public class Animator : Behaviour
     {
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         public void SetTrigger(string name) { bools[name] = true; }
-        public void ResetTrigger(string name) { bools[name] = false; }
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
         public void SetFloat(string name, float value) { floats[name] = value; }

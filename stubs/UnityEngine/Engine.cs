@@ -110,7 +110,6 @@ namespace UnityEngine
         {
             frameCount++;
             FlushDestroys();
-            Time.unscaledDeltaTime = FrameTime;
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
             List<MonoBehaviour> live = Behaviours();

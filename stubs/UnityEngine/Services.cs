@@ -10,7 +10,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float fixedDeltaTime { get { return 0.02f; } }
         public static float timeScale { get; set; } = 1;
@@ -18,8 +17,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
-        Space,
         Escape
     }
 
