@@ -215,6 +215,10 @@ namespace UnityEngine
         {
             T c = (T)Activator.CreateInstance(typeof(T), true);
             c.owner = this;
+            // As Unity's serializer does, public lists and arrays start empty rather than null.
+            foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
+                if (f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
+                    f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
             components.Add(c);
             if (activeInHierarchy && !Engine.Building) Engine.Wake(c as MonoBehaviour);
             return c;
