@@ -295,7 +295,7 @@ public static class Scenes
         Item("ScratchPost", HandleObjectAction.ScratchTag, new Vector3(2, 0, 2)).gameObject.AddComponent<AchievementHandler>().AchivementName = "achievementUseScratchPost";
         Item("FoodBowl", HandleObjectAction.EatDrinkTag, new Vector3(-2, 0, 2));
         Item("Bed", HandleObjectAction.SleepTag, new Vector3(0, 0, 4));
-        // The pumpkin also rolls when bumped; every bump counts towards its KnockOver10 achievement.
+        // The pumpkin also rolls when bumped; its first bump counts towards its KnockOver10 achievement.
         GameObject pumpkin = Item("Pumpkin", HandleObjectAction.HitWithPawTag, new Vector3(3, 0, -2)).gameObject;
         AchievementHandler pumpkins = pumpkin.AddComponent<AchievementHandler>();
         pumpkins.AchivementName = "achievementKnockOver10Pumpkins";

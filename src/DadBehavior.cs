@@ -12,6 +12,7 @@ public class DadBehavior : PeopleBehavior {
 	DadActivity currentActivity;
 	GameObject currentGolfBall;
 	bool  StopPutting;
+	IEnumerator golfRoutine;
 
 	enum DadActivity { Putting }
 
@@ -38,7 +39,7 @@ public class DadBehavior : PeopleBehavior {
 
 		if(currentActivity == DadActivity.Putting)
 		{
-		  StartCoroutine(HandleGolf());
+		  StartCoroutine(golfRoutine = HandleGolf());
 		}
 	}
 
@@ -74,7 +75,7 @@ public class DadBehavior : PeopleBehavior {
 
             if (!StopPutting)
             {
-                StartCoroutine(HandleGolf());
+                StartCoroutine(golfRoutine = HandleGolf());
             }
         }
 	}
@@ -94,12 +95,12 @@ public class DadBehavior : PeopleBehavior {
 			StopPutting = true;
 			GolfClub.SetActive(false);
 		}
-        StopCoroutine(HandleGolf());
+        StopCoroutine(golfRoutine);
         Destroy(this); // remove script 
 	}
 
 	void OnDisable()
 	{
-		StopCoroutine(HandleGolf());
+		StopCoroutine(golfRoutine);
 	}
 }

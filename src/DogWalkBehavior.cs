@@ -19,6 +19,6 @@ public class DogWalkBehavior : PeopleBehavior {
 		DogLead.SetActive(false);
 		Dog.GetComponent<Animator>().SetTrigger("trigger_runaway");
 		Dog.GetComponent<MoveToPointInteraction>().HandleInteraction();
-		this.gameObject.tag = null; // remove walk trigger tag
+		this.gameObject.tag = "Untagged"; // remove walk trigger tag
 	}
 }

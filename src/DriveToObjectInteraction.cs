@@ -113,12 +113,12 @@ public class DriveToObjectInteraction : Interaction
     }
 
     void HideBubble(){
-        SpeedBubbleLabel.enabled = false;
+        if(SpeedBubbleLabel!=null) SpeedBubbleLabel.enabled = false;
     }
 
 
     public void Disembark(){
-        ActionStopButton.gameObject.SetActive(false);
+        if(ActionStopButton != null) ActionStopButton.gameObject.SetActive(false);
 
         if(ReturnDriveObjectToPosition){
             transform.position = driveStartPoint;

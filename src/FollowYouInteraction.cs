@@ -45,6 +45,7 @@ public class FollowYouInteraction : Interaction
     	if(SpeedBubbleLabel!=null&& !string.IsNullOrEmpty(message)){
             SpeedBubbleLabel.enabled = true;
             SpeedBubbleLabel.text = message;
+            CancelInvoke("HideBubble");
             Invoke("HideBubble",SpeechTime);
         }
     }

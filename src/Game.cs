@@ -375,7 +375,7 @@ public class Game : MonoBehaviour
 
     /// <summary>
     /// Floats a copy of ScoreLabel 100 units up over 0.5 s, fades it over 0.6 s, then deactivates
-    /// it. The total score rises at once.
+    /// and destroys it. The total score rises at once.
     /// </summary>
     public static void ShowScore(string itemName, int itemScore)
     {
@@ -391,6 +391,7 @@ public class Game : MonoBehaviour
                     // UITweener.current is the alpha tween that just finished, on the copied
                     // label.
                     NGUITools.SetActive(UITweener.current.gameObject, false);
+                    Destroy(UITweener.current.gameObject);
 
                 }));
             })

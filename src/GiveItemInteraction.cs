@@ -31,7 +31,7 @@ public class GiveItemInteraction : Interaction
     }
 
     void HideBubble(){
-		SpeedBubbleLabel.enabled = false;
+		if(SpeedBubbleLabel!=null) SpeedBubbleLabel.enabled = false;
 		if(RemoveAfterShow){
 			Destroy(this);
 			gameObject.tag = "Untagged";

@@ -100,39 +100,45 @@ public class HandleObjectAction : MonoBehaviour
         {
             CurrentActionObject.GetComponent<Interaction>().HandleInteraction();
         }
-        // Timed actions lock the controls 0.1 s later and return them after the given number of
-        // seconds.
+        // Timed actions keep the button hidden from now on, lock the controls 0.1 s later and return
+        // them after the given number of seconds.
         switch (CurrentActionObject.tag)
         {
             case ScratchTag:
                 GetComponent<CatSoundEffects>().PlayCatNoiseOnce();
+                hidingAction = true;
                 Invoke("KillJoystick", 0.1f);
                 joystickEvent.Scratch(CurrentActionObject);
                 Invoke("ReturnControllers", NumSecsDelayScratch);
 
                 break;
             case EatDrinkTag:
+                hidingAction = true;
                 Invoke("KillJoystick", 0.1f);
                 joystickEvent.EatDrink(CurrentActionObject);
                 Invoke("ReturnControllers", NumSecsDelayEat);
                 break;
             case SleepTag:
+                hidingAction = true;
                 Invoke("KillJoystick", 0.1f);
                 joystickEvent.Sleep(CurrentActionObject);
                 Invoke("ReturnControllers", NumSecSleep);
                 break;
             case SwitchOnTag:
                 joystickEvent.SwitchOnObject(CurrentActionObject);
+                hidingAction = true;
                 Invoke("KillJoystick", 0.1f);
                 Invoke("ReturnControllers", NumSecSwitchOn);
                 break;
             case HitWithPawTag:
                 joystickEvent.HitWithPaw(CurrentActionObject);
+                hidingAction = true;
                 Invoke("KillJoystick", 0.1f);
                 Invoke("ReturnControllers", NumSecHit);
                 break;
             case JumpAtTag:
                 joystickEvent.JumpAt(CurrentActionObject);
+                hidingAction = true;
                 Invoke("KillJoystick", 0.1f);
                 Invoke("ReturnControllers", NumSecJump);
                 break;
@@ -144,6 +150,7 @@ public class HandleObjectAction : MonoBehaviour
                     rideInteractTime = CurrentActionObject.GetComponent<RideObjectInteraction>().InteractTime;
                 }
                 Debug.Log(rideInteractTime);
+                hidingAction = true;
                 Invoke("KillJoystick", 0.1f);
                 Invoke("ReturnControllers", rideInteractTime);
                 break;
@@ -164,6 +171,7 @@ public class HandleObjectAction : MonoBehaviour
                 {
                     moveToPointTime = CurrentActionObject.GetComponent<ClimbObjectInteraction>().Speed;
                 }
+                hidingAction = true;
                 Invoke("KillJoystick", 0.1f);
                 Invoke("ReturnControllers", moveToPointTime);
                 break;
@@ -177,8 +185,6 @@ public class HandleObjectAction : MonoBehaviour
     void KillJoystick()
     {
         Debug.Log("KillJoystick");
-        // hidingAction is set here rather than in HandleAction, so blocking starts 0.1 s after the
-        // press.
         easyJoystick.enable = false;
         easyJoystick.isActivated = false;
         JumpButton.SetActive(false);

@@ -39,10 +39,10 @@ public class ItemCollision : MonoBehaviour {
 				{
 					Game.GameInstance.GetComponent<AudioSource>().PlayOneShot(Game.GameInstance.ThudAudioClip);
 				}
-			}
-			if(GetComponent<AchievementHandler>() != null)
-			{
-				GetComponent<AchievementHandler>().HandleAchivement();
+				if(GetComponent<AchievementHandler>() != null)
+				{
+					GetComponent<AchievementHandler>().HandleAchivement();
+				}
 			}
 		}
 		if(IsGlassCeramic && collision.gameObject.name.Contains("Floor"))

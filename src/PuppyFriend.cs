@@ -33,9 +33,12 @@ public class PuppyFriend : MonoBehaviour {
 	}
 
 	void OnTriggerExit(Collider collision){
-		GetComponent<Animator>().SetBool("IsSleeping", true);
-		GetComponent<Animator>().SetTrigger("trigger_sleep");
-		GetComponent<AudioSource>().playOnAwake = false;
-		GetComponent<AudioSource>().Stop();
+		if(collision.tag == "Player")
+		{
+			GetComponent<Animator>().SetBool("IsSleeping", true);
+			GetComponent<Animator>().SetTrigger("trigger_sleep");
+			GetComponent<AudioSource>().playOnAwake = false;
+			GetComponent<AudioSource>().Stop();
+		}
 	}
 }

@@ -42,7 +42,7 @@ public class RecieveItemInteraction : Interaction
     }
 
     void HideBubble(){
-		SpeedBubbleLabel.enabled = false;
+		if(SpeedBubbleLabel!=null) SpeedBubbleLabel.enabled = false;
 	}
 
 }

@@ -8,6 +8,7 @@ public class RigidbodyFPSController : MonoBehaviour {
 	public bool canJump = true;
 	public float jumpHeight = 2.0f;
 	private JoystickEventMecanim joystickEvent;
+	private bool jumpPressed;
 	
 	/// <summary>
 	/// Frozen rotation keeps collisions from tipping the capsule; built-in gravity is off because
@@ -27,7 +28,7 @@ public class RigidbodyFPSController : MonoBehaviour {
 		{
 			canJump = true;
 			joystickEvent.StopJump();
-			if (Input.GetKeyDown ("space")) {
+			if (jumpPressed || Input.GetKeyDown ("space")) {
 				Jump();
 			}
 		}
@@ -37,7 +38,17 @@ public class RigidbodyFPSController : MonoBehaviour {
 		// Cleared every step; OnCollisionStay sets it again while any contact lasts, including
 		// walls.
 		grounded = false;
+		jumpPressed = false;
     }
+
+	/// <summary>
+	/// Frames can come without a physics step, so a press is kept for the next FixedUpdate.
+	/// </summary>
+	void Update () {
+		if (Input.GetKeyDown ("space")) {
+			jumpPressed = true;
+		}
+	}
 	
 	/// <summary>
 	/// Unlike Jump, this leaves canJump unchanged.

@@ -20,7 +20,7 @@ public class SpeechInteraction : Interaction
     }
 
     void HideBubble(){
-        SpeedBubbleLabel.enabled = false;
+        if(SpeedBubbleLabel!=null) SpeedBubbleLabel.enabled = false;
         if(DestroyAfter){
             Destroy(this);
         }

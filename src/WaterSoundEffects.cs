@@ -14,7 +14,10 @@ public class WaterSoundEffects : MonoBehaviour
     }
     void OnCollisionExit(Collision collisionInfo)
     {
-        Debug.Log("WaterSoundEffects OnCollisionExit");
-        GameObject.Find("SplashSound").GetComponent<AudioSource>().enabled = false;
+        if (collisionInfo.transform.tag == "Player")
+        {
+            Debug.Log("WaterSoundEffects OnCollisionExit");
+            GameObject.Find("SplashSound").GetComponent<AudioSource>().enabled = false;
+        }
     }
 }

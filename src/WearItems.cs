@@ -23,6 +23,7 @@ public class WearItems : MonoBehaviour
 
         if (item.tag == "WearItemHat")
         {
+            if (CurrentHat != null && CurrentHat != item) CurrentHat.SetActive(false);
             CurrentHat = item;
             item.transform.parent = WearHatPoint.transform;
             item.transform.localScale = new Vector3(HatResizeRatio, HatResizeRatio, HatResizeRatio);
@@ -32,6 +33,7 @@ public class WearItems : MonoBehaviour
 
         if (item.tag == "WearItemGlasses")
         {
+            if (CurrentGlasses != null && CurrentGlasses != item) CurrentGlasses.SetActive(false);
             CurrentGlasses = item;
             item.transform.parent = WearGlassesPoint.transform;
             item.transform.localScale = new Vector3(GlassesRatio, GlassesRatio, GlassesRatio);
@@ -41,6 +43,7 @@ public class WearItems : MonoBehaviour
 
         if (item.tag == "WearItemMoustache")
         {
+            if (CurrentMoustache != null && CurrentMoustache != item) CurrentMoustache.SetActive(false);
             CurrentMoustache = item;
             item.transform.parent = WearMoustachePoint.transform;
             item.transform.localScale = new Vector3(MoustacheRatio, MoustacheRatio, MoustacheRatio);

@@ -72,6 +72,21 @@ public class ItemsTests
     }
 
     [Fact]
+    public void WithoutABubbleLabelGiveAndSpeechStillRemoveThemselves()
+    {
+        GameObject man = O("Man"), ball = O("Ball"), sign = O("Sign");
+        var give = man.AddComponent<GiveItemInteraction>();
+        give.Item = ball; give.MessageText = "Here"; give.RemoveAfterShow = true;
+        var say = sign.AddComponent<SpeechInteraction>();
+        say.MessageText = "Hi"; say.DestroyAfter = true;
+        Engine.Step(0.1f);
+
+        Act(man, sign);
+        Engine.Step(5.1f);
+        Assert.True(man.GetComponent<GiveItemInteraction>() == null && man.tag == "Untagged" && sign.GetComponent<SpeechInteraction>() == null);
+    }
+
+    [Fact]
     public void WonItemSpinsThenIsWorn()
     {
         GameObject booth = O("Booth"), point = O("Point"), prize = O("Glasses", tag: "WearItemGlasses");

@@ -76,6 +76,15 @@ public class LevelTests
         Engine.Frame();
         Assert.Equal(Mathf.Sqrt(40) - 0.2f, body.velocity.y, 3);
         Assert.True(animator.GetBool("jumping"));
+
+        // At half speed only every other frame has a physics step: a press on the frame between
+        // still jumps at the next step.
+        Time.timeScale = 0.5f;
+        Engine.PressKey("space");
+        Engine.Frame();
+        Go("CharController").SendMessage("OnCollisionStay");
+        Engine.Frame();
+        Assert.Equal(Mathf.Sqrt(40) - 0.2f, body.velocity.y, 3);
     }
 
     [Fact]
@@ -86,6 +95,8 @@ public class LevelTests
         Enter("CharController", "ScratchPost");
         Assert.True(Go("ActionButton").activeSelf);
         Click("ActionButton");
+        Go("CharController").SendMessage("OnTriggerStay", Go("ScratchPost").GetComponent<Collider>());
+        Assert.Null(GameObject.Find("ActionButton"));
         Assert.Equal(10, Game.TotalScore);
         Assert.True(Go("Flossie").GetComponentInChildren<Animator>().GetBool("trigger_scratch"));
         Assert.NotNull(LastSound("CharController"));
@@ -135,13 +146,16 @@ public class LevelTests
     {
         Play();
         Assert.True(LeaderboardServices.AttemptedSignOn && PlayGameServices.isSignedIn());
+        GameObject[] more = new GameObject[9];
+        for (int i = 0; i < more.Length; i++) more[i] = Object.Instantiate(Go("Pumpkin"));
+        Hit("Pumpkin", "CharController");
         Hit("Pumpkin", "CharController");
         float bar = Bar;
         Assert.True(bar > 0);
-        for (int i = 2; i <= 10; i++)
+        foreach (GameObject pumpkin in more)
         {
             Assert.DoesNotContain("ReportAchievement achievementKnockOver10Pumpkins", Log);
-            Hit("Pumpkin", "CharController");
+            pumpkin.SendMessage("OnCollisionEnter", new Collision(Go("CharController")));
         }
         Assert.Contains("ReportAchievement achievementKnockOver10Pumpkins", Log);
         Assert.Equal(bar, Bar);

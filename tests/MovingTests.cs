@@ -229,4 +229,15 @@ public class MovingTests
         Restored();
         True(!d.DriveToPoint.activeSelf && Game.TotalScore == 20);
     }
+
+    [Fact]
+    public void DriveToPointWithoutAStopButtonStillDisembarks()
+    {
+        var d = DriveTo();
+        d.ActionStopButton = null;
+        d.FollowOnInteraction = d.gameObject.AddComponent<JumpInteraction>();
+        Frame();
+        d.SendMessage("OnTriggerEnter", d.DriveToPoint.GetComponent<Collider>());
+        True(ch.parent == null && !Kin && Joy.XAxisTransform == ch && Jumped);
+    }
 }

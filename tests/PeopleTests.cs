@@ -91,7 +91,7 @@ public class PeopleTests
         Engine.Step(0.6f);
         foreach (var g in p) Assert.Contains("Track behavior : " + g.name, World.Log.ToString());
         Assert.False(guitar.activeSelf || phone.activeSelf || item.activeSelf || lead.activeSelf || walk.enabled || p[3].GetComponent<SplineAnimator>().enabled || A(p[3]).GetBool("trigger_stand"));
-        Assert.True(A(dog).GetBool("trigger_runaway") && p[4].tag == null && p[6].transform.position.y == 0);
+        Assert.True(A(dog).GetBool("trigger_runaway") && p[4].tag == "Untagged" && p[6].transform.position.y == 0);
         Engine.Step(3f);
         Assert.True(A(p[3]).GetBool("trigger_stand") && !A(p[2]).GetBool("cutwood_trigger"));
         Engine.Step(17f);

@@ -76,6 +76,7 @@ namespace UnityEngine
             QuitRequested = false;
             Time.timeScale = 1;
             Time.time = 0;
+            fixedAccumulator = 0;
             RenderSettings.ambientLight = new Color(0.2f, 0.2f, 0.2f);
             Input.Clear();
             PlayerPrefs.Clear();
@@ -215,12 +216,16 @@ namespace UnityEngine
             invokes.Add(new PendingInvoke { owner = owner, method = method, at = Time.time + delay });
         }
 
+        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        {
+            invokes.RemoveAll(i => i.owner == owner && i.method == method);
+        }
+
         static void RunInvokes()
         {
             foreach (PendingInvoke i in invokes.Where(i => i.at <= Time.time).OrderBy(i => i.at).ToList())
             {
-                invokes.Remove(i);
-                if (i.owner != null) i.owner.Message(i.method);
+                if (invokes.Remove(i) && i.owner != null) i.owner.Message(i.method);
             }
         }
 

@@ -152,6 +152,11 @@ namespace UnityEngine
             Engine.AddInvoke(this, methodName, time);
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            Engine.CancelInvoke(this, methodName);
+        }
+
         public void StartCoroutine(IEnumerator routine)
         {
             Engine.StartRoutine(this, routine);
