@@ -16,13 +16,13 @@ public class CornCollider : MonoBehaviour
     {
         float growSeconds = 1.0f;
         float scaleSize = 30 + Random.Range(0,10);
-        float megenX = Random.Range(-10,10);
-        float megenZ = Random.Range(-10,10);
-        Vector3 destination = new Vector3(transform.position.x + megenX, transform.position.y + scaleSize, transform.position.z + megenZ);
-        float speed = growSeconds + Random.Range(0.0f, 0.5f) * growSeconds;
+        float offsetX = Random.Range(-10,10);
+        float offsetZ = Random.Range(-10,10);
+        Vector3 destination = new Vector3(transform.position.x + offsetX, transform.position.y + scaleSize, transform.position.z + offsetZ);
+        float time = growSeconds + Random.Range(0.0f, 0.5f) * growSeconds;
 
-        LeanTween.move(gameObject, destination, speed);
-        Invoke("DestroyCorn", speed);
+        LeanTween.move(gameObject, destination, time);
+        Invoke("DestroyCorn", time);
     }
 
     void DestroyCorn()

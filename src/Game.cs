@@ -257,17 +257,17 @@ public class Game : MonoBehaviour
         Debug.Log("levelMaxScore" + (float)levelMaxScore);
         Debug.Log("(float)levelCurrentScore / (float)levelMaxScore" + ((float)levelCurrentScore / (float)levelMaxScore));
 
-        float newProgess = (float) levelCurrentScore /(float)  levelMaxScore;
+        float newProgress = (float) levelCurrentScore /(float)  levelMaxScore;
         
-        LevelCompleteBar.value = newProgess;
-        Debug.Log(string.Format("LevelCompleteBar.value {0}", newProgess));
+        LevelCompleteBar.value = newProgress;
+        Debug.Log(string.Format("LevelCompleteBar.value {0}", newProgress));
         ScoreSprite.GetComponent<Bounce>().DoBounce();
-        if (newProgess > currentProgress)
+        if (newProgress > currentProgress)
         {
-            Debug.Log(string.Format("Saving progress {0} : {1}", (LevelProgressSavePrefix + Application.loadedLevelName), newProgess));
-            PlayerPrefs.SetFloat((LevelProgressSavePrefix + Application.loadedLevelName), newProgess);
+            Debug.Log(string.Format("Saving progress {0} : {1}", (LevelProgressSavePrefix + Application.loadedLevelName), newProgress));
+            PlayerPrefs.SetFloat((LevelProgressSavePrefix + Application.loadedLevelName), newProgress);
 
-            currentProgress = newProgess;
+            currentProgress = newProgress;
         }
 
         CheckLevelUnlock();
@@ -344,8 +344,8 @@ public class Game : MonoBehaviour
             wearItems.WearHatPoint = PetPlayer.transform.FindChildByName("HatPoint").gameObject;
             wearItems.WearGlassesPoint = PetPlayer.transform.FindChildByName("GlassesPoint").gameObject;
             wearItems.WearMoustachePoint = PetPlayer.transform.FindChildByName("MoustachePoint").gameObject;
-            GameObject accesoryItem = Instantiate(Resources.Load(string.Format("{0}/{1}", "Accessories", CurrentAccessory),typeof(GameObject))) as GameObject;
-            wearItems.StartMenuWearItem(accesoryItem);
+            GameObject accessoryItem = Instantiate(Resources.Load(string.Format("{0}/{1}", "Accessories", CurrentAccessory),typeof(GameObject))) as GameObject;
+            wearItems.StartMenuWearItem(accessoryItem);
         }
     }
 
@@ -362,8 +362,8 @@ public class Game : MonoBehaviour
     /// </summary>
     void ToggleSound()
     {
-        bool SoundOn = PlayerPrefsX.GetBool(SoundManager.SoundOnPref, true);
-        if (SoundOn)
+        bool soundOn = PlayerPrefsX.GetBool(SoundManager.SoundOnPref, true);
+        if (soundOn)
         {
             GameObject.Find("GameMusic").GetComponent<AudioSource>().Play();
         }
@@ -379,14 +379,14 @@ public class Game : MonoBehaviour
     /// </summary>
     public static void ShowScore(string itemName, int itemScore)
     {
-        UILabel CurrentScoreLabel = NGUITools.AddChild(GameInstance.GamePanel.gameObject, GameInstance.ScoreLabel.gameObject).GetComponent<UILabel>();
-        CurrentScoreLabel.text = string.Format("{0} {1}", itemName, itemScore);
+        UILabel currentScoreLabel = NGUITools.AddChild(GameInstance.GamePanel.gameObject, GameInstance.ScoreLabel.gameObject).GetComponent<UILabel>();
+        currentScoreLabel.text = string.Format("{0} {1}", itemName, itemScore);
 
-        CurrentScoreLabel.transform.localPosition = GameInstance.ScoreLabel.gameObject.transform.localPosition;
-        TweenPosition.Begin(CurrentScoreLabel.gameObject, 0.5f, new Vector3(CurrentScoreLabel.transform.localPosition.x, CurrentScoreLabel.transform.localPosition.y + 100, CurrentScoreLabel.transform.localPosition.z))
+        currentScoreLabel.transform.localPosition = GameInstance.ScoreLabel.gameObject.transform.localPosition;
+        TweenPosition.Begin(currentScoreLabel.gameObject, 0.5f, new Vector3(currentScoreLabel.transform.localPosition.x, currentScoreLabel.transform.localPosition.y + 100, currentScoreLabel.transform.localPosition.z))
             .onFinished.Add(new EventDelegate(() =>
             {
-                TweenAlpha.Begin(CurrentScoreLabel.gameObject, 0.6f, 0).onFinished.Add(new EventDelegate(() =>
+                TweenAlpha.Begin(currentScoreLabel.gameObject, 0.6f, 0).onFinished.Add(new EventDelegate(() =>
                 {
                     // UITweener.current is the alpha tween that just finished, on the copied
                     // label.

@@ -4,22 +4,22 @@ public class GirlBehavior : PeopleBehavior {
 
 	public GameObject Guitar;
 
-	GirlActivitiy currentActivity;
+	GirlActivity currentActivity;
 
-	enum GirlActivitiy { Dance, Guitar }
+	enum GirlActivity { Dance, Guitar }
 
 	void OnEnable()
 	{
-		var values = System.Enum.GetValues (typeof(GirlActivitiy));
-		currentActivity = (GirlActivitiy)values.GetValue(Random.Range(0,values.Length));
+		var values = System.Enum.GetValues (typeof(GirlActivity));
+		currentActivity = (GirlActivity)values.GetValue(Random.Range(0,values.Length));
 
-		if(currentActivity == GirlActivitiy.Dance)
+		if(currentActivity == GirlActivity.Dance)
 		{
 			Guitar.SetActive(false);
 
 			GetComponent<Animator>().SetTrigger("dance_trigger");
 		}
-		else if(currentActivity == GirlActivitiy.Guitar)
+		else if(currentActivity == GirlActivity.Guitar)
 		{
 			Guitar.SetActive(true);
 			GetComponent<Animator>().SetTrigger("guitar_trigger");
@@ -30,7 +30,7 @@ public class GirlBehavior : PeopleBehavior {
 	{
 		CountBehaviourInteraction ();
         Debug.Log("GirlBehavior HandleInteraction");
-		if(currentActivity == GirlActivitiy.Guitar)
+		if(currentActivity == GirlActivity.Guitar)
 		{
 			Guitar.SetActive(false);
 		}

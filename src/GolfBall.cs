@@ -3,15 +3,15 @@ using UnityEngine;
 public class GolfBall : MonoBehaviour {
 
     public DadBehavior DadBehavior;
-    float destoryInSeconds = 10.0f;
+    float destroyInSeconds = 10.0f;
 
 	void Start()
 	{
 
-        Invoke("DestoryBall", destoryInSeconds);
+        Invoke("DestroyBall", destroyInSeconds);
     }
 
-    void DestoryBall()
+    void DestroyBall()
     {
         Destroy(gameObject);
     }

@@ -79,9 +79,9 @@ public class JoystickEventMecanim : MonoBehaviour
 		}
 	}
 
-	public void Scratch(GameObject CurrentActionObject)
+	public void Scratch(GameObject currentActionObject)
 	{
-		transform.LookAt(new Vector3(CurrentActionObject.transform.position.x, transform.position.y, CurrentActionObject.transform.position.z));
+		transform.LookAt(new Vector3(currentActionObject.transform.position.x, transform.position.y, currentActionObject.transform.position.z));
 		animator.SetTrigger("trigger_scratch");
 	}
 

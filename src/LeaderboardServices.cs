@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public class LeaderboardServices : MonoBehaviour
 {
 	public static LeaderboardServices Instance;
-	public Dictionary<string, int> AchivementCount = new Dictionary<string, int>();
+	public Dictionary<string, int> AchievementCount = new Dictionary<string, int>();
 
 	public Dictionary<string, string> AchievementsMap = new Dictionary<string, string>();
 	public Dictionary<string, string> LeaderboardMap = new Dictionary<string, string>();
@@ -122,16 +122,16 @@ public class LeaderboardServices : MonoBehaviour
 		}
 	}
 
-	void ReportAchievement(string achivementName)
+	void ReportAchievement(string achievementName)
 	{
 		if(AttemptedSignOn && PlayGameServices.isSignedIn())
 		{
-			Debug.Log ("ReportAchievement " + achivementName);
-			PlayGameServices.unlockAchievement( AchievementsMap["petsim_" + achivementName], true );
+			Debug.Log ("ReportAchievement " + achievementName);
+			PlayGameServices.unlockAchievement( AchievementsMap["petsim_" + achievementName], true );
 		}
 		else
 		{
-			Debug.Log ("ReportAchievement failed. Not logged in : " + achivementName);
+			Debug.Log ("ReportAchievement failed. Not logged in : " + achievementName);
 		}
 
 	}
@@ -183,10 +183,10 @@ public class LeaderboardServices : MonoBehaviour
 		Debug.Log("HandleAchievement " + achievementName);
 		if(achievementName.Contains("KnockOver10"))
 		{
-			if(AchivementCount.ContainsKey(achievementName))
+			if(AchievementCount.ContainsKey(achievementName))
 			{
-				AchivementCount[achievementName]++;
-				if(AchivementCount[achievementName] == 10)
+				AchievementCount[achievementName]++;
+				if(AchievementCount[achievementName] == 10)
 				{
 					// report achiviement
 					ReportAchievement(achievementName);
@@ -195,7 +195,7 @@ public class LeaderboardServices : MonoBehaviour
 			}
 			else
 			{
-				AchivementCount.Add(achievementName, 1);
+				AchievementCount.Add(achievementName, 1);
 			}
 		}
 		else

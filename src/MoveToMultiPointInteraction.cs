@@ -30,19 +30,19 @@ public class MoveToMultiPointInteraction : Interaction
 			if(!string.IsNullOrEmpty(AnimTrigger)){
 	            gameObject.GetComponentInChildren<Animator>().SetTrigger(AnimTrigger);
 	        }
-			float moveSpeed = 0;
+			float moveTime = 0;
 			for (int i =0; i < MoveToPoints.Length; i++) { 
-				GameObject MoveToPoint = MoveToPoints[i];
-				transform.LookAt(MoveToPoint.transform);
+				GameObject moveToPoint = MoveToPoints[i];
+				transform.LookAt(moveToPoint.transform);
 				Vector3 moveTo;
 				if(!UseMovePointHeight){
-					moveTo = new Vector3(MoveToPoint.transform.position.x,transform.position.y, MoveToPoint.transform.position.z);
+					moveTo = new Vector3(moveToPoint.transform.position.x,transform.position.y, moveToPoint.transform.position.z);
 				}else{
-					moveTo = new Vector3(MoveToPoint.transform.position.x,MoveToPoint.transform.position.y, MoveToPoint.transform.position.z);
+					moveTo = new Vector3(moveToPoint.transform.position.x,moveToPoint.transform.position.y, moveToPoint.transform.position.z);
 				}
-				moveSpeed = Speed + Random.Range(0,0.5f) * Speed;
-				LeanTween.move( this.gameObject, moveTo, moveSpeed  );
-				yield return new WaitForSeconds(moveSpeed); 
+				moveTime = Speed + Random.Range(0,0.5f) * Speed;
+				LeanTween.move( this.gameObject, moveTo, moveTime  );
+				yield return new WaitForSeconds(moveTime); 
 			}
 
 			if(!string.IsNullOrEmpty(AnimOnArrival)){

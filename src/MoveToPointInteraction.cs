@@ -18,16 +18,16 @@ public class MoveToPointInteraction : Interaction
     public override void HandleInteraction(){
         Debug.Log("MoveToPointInteraction HandleInteraction");
 		if(MoveToPoints.Length > 0){
-            GameObject MoveToPoint = MoveToPoints[Random.Range(0,MoveToPoints.Length)];
-			transform.LookAt(MoveToPoint.transform);
+            GameObject moveToPoint = MoveToPoints[Random.Range(0,MoveToPoints.Length)];
+			transform.LookAt(moveToPoint.transform);
             Vector3 moveTo;
 			if(!UseMovePointHeight){
-				moveTo = new Vector3(MoveToPoint.transform.position.x, transform.position.y, MoveToPoint.transform.position.z);
+				moveTo = new Vector3(moveToPoint.transform.position.x, transform.position.y, moveToPoint.transform.position.z);
 			}else{
-				moveTo = new Vector3(MoveToPoint.transform.position.x, MoveToPoint.transform.position.y, MoveToPoint.transform.position.z);
+				moveTo = new Vector3(moveToPoint.transform.position.x, moveToPoint.transform.position.y, moveToPoint.transform.position.z);
 			}
-            float moveSpeed = Speed + Random.Range(0,0.5f) * Speed;
-            LeanTween.move( this.gameObject, moveTo, moveSpeed  );
+            float moveTime = Speed + Random.Range(0,0.5f) * Speed;
+            LeanTween.move( this.gameObject, moveTo, moveTime  );
 
             if(!string.IsNullOrEmpty(AnimTrigger)){
                 gameObject.GetComponentInChildren<Animator>().SetTrigger(AnimTrigger);
@@ -38,7 +38,7 @@ public class MoveToPointInteraction : Interaction
             }
 
             StartAudio();
-            Invoke("Arrived",moveSpeed);
+            Invoke("Arrived",moveTime);
         }
 	} 
 

@@ -25,7 +25,7 @@ public class PushInteraction : Interaction
         if(FreezeAfterSeconds > 0){
         	Invoke("FreezePositionRotation", FreezeAfterSeconds);
         }
-        Invoke("DestoryInteraction", 20);
+        Invoke("DestroyInteraction", 20);
         StartAudio();
 
         HandleFollowOnInteraction();
@@ -42,7 +42,7 @@ public class PushInteraction : Interaction
     	}
     }
 
-    void DestoryInteraction(){
+    void DestroyInteraction(){
         EndAudio();
 		Destroy(this);
     }

@@ -14,15 +14,15 @@ public class RideObjectInteraction : Interaction
 	Vector3 startPoint;
 	Vector3 startRotation;
 	GameObject charController;
-	SplineAnimator spineAnimator;
+	SplineAnimator splineAnimator;
 	public string AnimationTrigger;
 	GameObject shadowFollow;
 
 	// Use this for initialization
 	void Start () {
-		spineAnimator = GetComponent<SplineAnimator>();
-		if(spineAnimator != null){
-			spineAnimator.enabled =  StartWithAnimtedSpline;
+		splineAnimator = GetComponent<SplineAnimator>();
+		if(splineAnimator != null){
+			splineAnimator.enabled =  StartWithAnimtedSpline;
 		}
 		charController = GameObject.Find("CharController");
 		shadowFollow = GameObject.Find("ShadowFollow");
@@ -47,8 +47,8 @@ public class RideObjectInteraction : Interaction
 		}
 
         // start spline animation
-        if(AnimateSpline&&spineAnimator!=null){
-        	spineAnimator.enabled = true;
+        if(AnimateSpline&&splineAnimator!=null){
+        	splineAnimator.enabled = true;
         }
         // set to run return animation
 		Invoke("ReturnToStart", InteractTime);
@@ -91,8 +91,8 @@ public class RideObjectInteraction : Interaction
          charController.transform.parent = null;
 		charController.GetComponent<Rigidbody>().isKinematic = false;
 		
-        if(spineAnimator!=null && StopSplineOnFinish){
-        	spineAnimator.enabled = false;
+        if(splineAnimator!=null && StopSplineOnFinish){
+        	splineAnimator.enabled = false;
         }
         // set joystick back to idel state
 		charController.GetComponent<JoystickEventMecanim>().AnimIdle();

@@ -43,7 +43,7 @@ public class StartUI : MonoBehaviour
 	private int currentPetIndex;
 	private int currentPlaceIndex;
 	private int currentAccIndex;
-	private string untiyAdId = "YOUR_UNITY_ADS_GAME_ID";
+	private string unityAdId = "YOUR_UNITY_ADS_GAME_ID";
 	private float minMSecBeforeNextAdvert = 600000f;
 	private float petY = -0.299f;
 	private float petZ = -1.211f;
@@ -61,10 +61,10 @@ public class StartUI : MonoBehaviour
 
     void Awake(){
 
-        untiyAdId = "YOUR_ANDROID_UNITY_ADS_GAME_ID";
+        unityAdId = "YOUR_ANDROID_UNITY_ADS_GAME_ID";
         if (Advertisement.isSupported) {
 			Advertisement.allowPrecache = true;
-			Advertisement.Initialize(untiyAdId, false);   
+			Advertisement.Initialize(unityAdId, false);   
 		}
 		else {
 			Debug.Log("Platform not supported");
@@ -752,7 +752,7 @@ public class StartUI : MonoBehaviour
 		}
     }
 
-    private void SelectNextItem(GameObject[] itemsToMove, ref int currentIndex, UILabel titelLabel, string titleFormat, float moveTime = 0.5f, float moveToX = -10)
+    private void SelectNextItem(GameObject[] itemsToMove, ref int currentIndex, UILabel titleLabel, string titleFormat, float moveTime = 0.5f, float moveToX = -10)
     {
         LeanTween.moveLocal(itemsToMove[currentIndex], new Vector3(moveToX, itemsToMove[currentIndex].transform.localPosition.y, itemsToMove[currentIndex].transform.localPosition.z), moveTime);
 		
@@ -765,10 +765,10 @@ public class StartUI : MonoBehaviour
             LeanTween.moveLocal(itemsToMove[tempCurrentIndex], new Vector3(0, itemsToMove[tempCurrentIndex].transform.localPosition.y, itemsToMove[tempCurrentIndex].transform.localPosition.z), moveTime);
         }
        );
-        titelLabel.text = string.Format(titleFormat, itemsToMove[currentIndex].name.SpaceBeforeCapitals());
+        titleLabel.text = string.Format(titleFormat, itemsToMove[currentIndex].name.SpaceBeforeCapitals());
     }
 
-    private void SelectPrevItem(GameObject[] itemsToMove, ref int currentIndex, UILabel titelLabel, string titleFormat, float moveTime = 0.5f, float moveToX = -10)
+    private void SelectPrevItem(GameObject[] itemsToMove, ref int currentIndex, UILabel titleLabel, string titleFormat, float moveTime = 0.5f, float moveToX = -10)
     {
         GameObject currentObject = itemsToMove[currentIndex];
         float negMoveToX = -moveToX;
@@ -789,6 +789,6 @@ public class StartUI : MonoBehaviour
         }
        );
 
-        titelLabel.text = string.Format(titleFormat, itemsToMove[currentIndex].name.SpaceBeforeCapitals());
+        titleLabel.text = string.Format(titleFormat, itemsToMove[currentIndex].name.SpaceBeforeCapitals());
     }
 }
