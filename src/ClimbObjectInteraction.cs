@@ -25,9 +25,8 @@ public class ClimbObjectInteraction : Interaction {
         {
             GameObject moveToPoint = MoveToPoints[Random.Range(0, MoveToPoints.Length)];
             character.transform.LookAt(moveToPoint.transform);
-            Vector3 pos = new Vector3(moveToPoint.transform.position.x, moveToPoint.transform.position.y, moveToPoint.transform.position.z);
             float time = Speed + Random.Range(0f, 0.5f) * Speed;
-            LeanTween.move(character, pos, time);
+            LeanTween.move(character, moveToPoint.transform.position, time);
             if (!string.IsNullOrEmpty(AnimTrigger))
             {
                 character.GetComponentInChildren<Animator>().SetTrigger(AnimTrigger);

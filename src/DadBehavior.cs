@@ -30,7 +30,7 @@ public class DadBehavior : PeopleBehavior {
 		GolfClub.SetActive(true);
 
 		var values = System.Enum.GetValues (typeof(DadActivity));
-		currentActivity = (DadActivity)(int)values.GetValue(Random.Range(0,values.Length));
+		currentActivity = (DadActivity)values.GetValue(Random.Range(0,values.Length));
 
 		if (startPos == Vector3.zero) 
 		{
@@ -52,8 +52,7 @@ public class DadBehavior : PeopleBehavior {
             currentGolfBall = Instantiate(GolfBallPrefab);
 			currentGolfBall.transform.parent = RoomObject.transform;
             currentGolfBall.transform.position = BallStartPoint.transform.position;
-            GolfBall theGolfball = currentGolfBall.GetComponent<GolfBall>();
-            theGolfball.DadBehavior = this;
+            currentGolfBall.GetComponent<GolfBall>().DadBehavior = this;
             currentGolfBall.GetComponent<EmotionTrigger>().CharactersToEmote[0] = this.gameObject;
 
 			yield return new WaitForSeconds(1.0f);

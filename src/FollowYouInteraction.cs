@@ -58,7 +58,7 @@ public class FollowYouInteraction : Interaction
 
 		if(following){
 
-			var loc = (new Vector3(target.transform.position.x, transform.transform.position.y,target.transform.position.z));
+			var loc = new Vector3(target.transform.position.x, transform.position.y,target.transform.position.z);
 			
 			if(Vector3.Distance(transform.position, loc)> DisengageDistance){
 	    		// exit follow

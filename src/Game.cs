@@ -109,7 +109,7 @@ public class Game : MonoBehaviour
         }
 
         GamePanel = GameObject.Find("GamePanel").GetComponent<UIPanel>();
-        LoadingLabel.gameObject.gameObject.SetActive(false);
+        LoadingLabel.gameObject.SetActive(false);
         ToggleSound();
         GameInstance.TotalScoreLabel.text = string.Format("{0}", TotalScore);
         CalculateLevelPoints();
@@ -253,11 +253,11 @@ public class Game : MonoBehaviour
     /// </summary>
     void UpdateLevelProgress()
     {
-        Debug.Log("levelCurrentScore" + (float)levelCurrentScore);
-        Debug.Log("levelMaxScore" + (float)levelMaxScore);
-        Debug.Log("(float)levelCurrentScore / (float)levelMaxScore" + ((float)levelCurrentScore / (float)levelMaxScore));
+        Debug.Log("levelCurrentScore" + levelCurrentScore);
+        Debug.Log("levelMaxScore" + levelMaxScore);
+        Debug.Log("(float)levelCurrentScore / (float)levelMaxScore" + ((float)levelCurrentScore / levelMaxScore));
 
-        float newProgress = (float) levelCurrentScore /(float)  levelMaxScore;
+        float newProgress = (float)levelCurrentScore / levelMaxScore;
         
         LevelCompleteBar.value = newProgress;
         Debug.Log(string.Format("LevelCompleteBar.value {0}", newProgress));
@@ -410,14 +410,14 @@ public class Game : MonoBehaviour
 
     public static void ShowComingSoonMessage(string message)
     {
-        GameInstance.ComingSoonLabel.gameObject.gameObject.SetActive(true);
+        GameInstance.ComingSoonLabel.gameObject.SetActive(true);
         GameInstance.ComingSoonLabel.text = message;
         // The label hides 2 s after each call.
         GameInstance.Invoke("HideComingSoon", 2);
     }
     void HideComingSoon()
     {
-        GameInstance.ComingSoonLabel.gameObject.gameObject.SetActive(false);
+        GameInstance.ComingSoonLabel.gameObject.SetActive(false);
     }
 
     public static void ShowLoading(string text)
@@ -435,7 +435,7 @@ public class Game : MonoBehaviour
 
     void HideLoading()
     {
-        GameInstance.LoadingLabel.gameObject.gameObject.SetActive(false);
+        GameInstance.LoadingLabel.gameObject.SetActive(false);
     }
 
     public void ShowHideActionButton(bool show) {

@@ -76,10 +76,10 @@ public class HandleObjectAction : MonoBehaviour
     /// </summary>
     void HandleTrigger(Collider col)
     {
-        if (col.tag == HandleObjectAction.HitTag || col.tag == HandleObjectAction.ScratchTag || col.tag == HandleObjectAction.EatDrinkTag || col.tag == HandleObjectAction.SleepTag
-            || col.tag == HandleObjectAction.SwitchOnTag || col.tag == HandleObjectAction.HitWithPawTag || col.tag == HandleObjectAction.JumpAtTag
-            || col.tag == HandleObjectAction.RideOnTag || col.tag == HandleObjectAction.DriveOnTag || col.tag == HandleObjectAction.MoveAwayTag
-            || col.tag == HandleObjectAction.GiveItemTag || col.tag == HandleObjectAction.DriveToTag || col.tag == HandleObjectAction.ClimbObjectTag)
+        if (col.tag == HitTag || col.tag == ScratchTag || col.tag == EatDrinkTag || col.tag == SleepTag
+            || col.tag == SwitchOnTag || col.tag == HitWithPawTag || col.tag == JumpAtTag
+            || col.tag == RideOnTag || col.tag == DriveOnTag || col.tag == MoveAwayTag
+            || col.tag == GiveItemTag || col.tag == DriveToTag || col.tag == ClimbObjectTag)
         {
             Game.GameInstance.ShowHideActionButton( true);
             CurrentActionObject = col.gameObject;

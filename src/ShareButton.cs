@@ -8,8 +8,7 @@ public class ShareButton : MonoBehaviour
 	
 	void OnClick()
 	{
-		string title = string.Empty;
-		title = "Pet Simulator";
+		string title = "Pet Simulator";
 		
 		string what_to_do = "I'm playing Pet Simulator.";// your text 
 		string how_to_learn = "You should play too! https://play.google.com/store/apps/details?id=com.example.petsimulator&hl=en";// your text 

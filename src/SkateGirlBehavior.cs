@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public class SkateGirlBehavior : PeopleBehavior {
 
-	public SkateGirlBehavior()
-	{
-	}
-
 	public override void HandleInteraction()
 	{
 		CountBehaviourInteraction ();

@@ -274,10 +274,7 @@ public class StartUI : MonoBehaviour
     #region Sharing
     public void SharePhotoFacebook()
 	{
-        
-        string textToShare = string.Empty;
-
-        textToShare = "I'm playing Pet Simulator. It's super fun! https://play.google.com/store/apps/details?id=com.torrador.petsimulator&hl=en";
+        string textToShare = "I'm playing Pet Simulator. It's super fun! https://play.google.com/store/apps/details?id=com.torrador.petsimulator&hl=en";
         EtceteraAndroid.shareWithNativeShareIntent(textToShare, textToShare ,  textToShare, Path.Combine(Application.persistentDataPath, photoFilename));
 
         TimeLastVideoShown = System.DateTime.Now;
@@ -285,9 +282,7 @@ public class StartUI : MonoBehaviour
 	
 	public void SharePhotoTwitter()
 	{
-        string textToShare = string.Empty;
-
-        textToShare = "I'm playing Pet Simulator. It's super fun! #petsimulator https://play.google.com/store/apps/details?id=com.torrador.petsimulator&hl=en";
+        string textToShare = "I'm playing Pet Simulator. It's super fun! #petsimulator https://play.google.com/store/apps/details?id=com.torrador.petsimulator&hl=en";
         EtceteraAndroid.shareWithNativeShareIntent(textToShare, textToShare, textToShare, Path.Combine(Application.persistentDataPath, photoFilename));
 
         TimeLastVideoShown = System.DateTime.Now;
@@ -325,8 +320,7 @@ public class StartUI : MonoBehaviour
 	
 	public void ShowTwitter()
 	{
-        string uriTwitterOfficialTwitterPetSimulator = "https://twitter.com/PetSimulator";
-        Application.OpenURL(uriTwitterOfficialTwitterPetSimulator);
+        Application.OpenURL("https://twitter.com/PetSimulator");
     }
     
     public void ShowFacebook()
@@ -379,8 +373,7 @@ public class StartUI : MonoBehaviour
 	
 	public void ShowShare()
 	{
-        string textToShare = string.Empty;		
-        textToShare = "It's super fun! You should play too! #petsimulator https://play.google.com/store/apps/details?id=com.torrador.petsimulator&hl=en";
+        string textToShare = "It's super fun! You should play too! #petsimulator https://play.google.com/store/apps/details?id=com.torrador.petsimulator&hl=en";
         EtceteraAndroid.shareWithNativeShareIntent(textToShare, "I'm playing Pet Simulator", "I'm playing Pet Simulator", null );
 
 	}
@@ -760,8 +753,7 @@ public class StartUI : MonoBehaviour
         itemsToMove[currentIndex].SetActive(true);
 
         int tempCurrentIndex = currentIndex;
-        LTDescr L1 = LeanTween.moveLocal(itemsToMove[currentIndex], new Vector3(-moveToX, itemsToMove[currentIndex].transform.localPosition.y, itemsToMove[currentIndex].transform.localPosition.z), .01f);
-        L1.setOnComplete(() => { 
+        LeanTween.moveLocal(itemsToMove[currentIndex], new Vector3(-moveToX, itemsToMove[currentIndex].transform.localPosition.y, itemsToMove[currentIndex].transform.localPosition.z), .01f).setOnComplete(() => { 
             LeanTween.moveLocal(itemsToMove[tempCurrentIndex], new Vector3(0, itemsToMove[tempCurrentIndex].transform.localPosition.y, itemsToMove[tempCurrentIndex].transform.localPosition.z), moveTime);
         }
        );
@@ -770,21 +762,13 @@ public class StartUI : MonoBehaviour
 
     private void SelectPrevItem(GameObject[] itemsToMove, ref int currentIndex, UILabel titleLabel, string titleFormat, float moveTime = 0.5f, float moveToX = -10)
     {
-        GameObject currentObject = itemsToMove[currentIndex];
-        float negMoveToX = -moveToX;
-        Vector3 currentCurrentObjTransform = itemsToMove[currentIndex].transform.localPosition;
-        float currentCurrentTransformY = currentCurrentObjTransform.y;
-        Vector3 currentCurrentObjTransform1 = itemsToMove[currentIndex].transform.localPosition;
-        LTDescr L;
+        LeanTween.moveLocal(itemsToMove[currentIndex], new Vector3(-moveToX, itemsToMove[currentIndex].transform.localPosition.y, itemsToMove[currentIndex].transform.localPosition.z), moveTime);
 
-        LeanTween.moveLocal(currentObject, new Vector3(negMoveToX, currentCurrentTransformY, currentCurrentObjTransform1.z), moveTime);
-
-        currentIndex = currentIndex == 0 ? currentIndex = itemsToMove.Length - 1 : currentIndex - 1;
+        currentIndex = currentIndex == 0 ? itemsToMove.Length - 1 : currentIndex - 1;
         itemsToMove[currentIndex].SetActive(true);
 
         int tempCurrentIndex = currentIndex;
-        L = LeanTween.moveLocal(itemsToMove[currentIndex], new Vector3(moveToX, itemsToMove[currentIndex].transform.localPosition.y, itemsToMove[currentIndex].transform.localPosition.z), .01f);
-        L.setOnComplete(() => { 
+        LeanTween.moveLocal(itemsToMove[currentIndex], new Vector3(moveToX, itemsToMove[currentIndex].transform.localPosition.y, itemsToMove[currentIndex].transform.localPosition.z), .01f).setOnComplete(() => { 
             LeanTween.moveLocal(itemsToMove[tempCurrentIndex], new Vector3(0, itemsToMove[tempCurrentIndex].transform.localPosition.y, itemsToMove[tempCurrentIndex].transform.localPosition.z), moveTime);
         }
        );

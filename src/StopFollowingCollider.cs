@@ -6,7 +6,7 @@ public class StopFollowingCollider : MonoBehaviour {
 	{
 		if(col.tag == "Player")
 		{
-			FollowYouInteraction [] followObjects =  FindObjectsOfType(typeof(FollowYouInteraction)) as FollowYouInteraction[];
+			FollowYouInteraction[] followObjects = FindObjectsOfType<FollowYouInteraction>();
 			foreach(var followObject in followObjects)
 			{
 				followObject.OutOfBounds();
