@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Level jobs L1-L6 on the example's level scene, then the rules they rest on.
+// Playing a level in the example's level scene, then the rules it rests on.
 public class LevelTests
 {
     public LevelTests() { World.Reset(); }
@@ -28,7 +28,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L1_LevelShowsTheChosenPetDressedAndTheTutorialOnce()
+    public void LevelShowsTheChosenPetDressedAndTheTutorialOnce()
     {
         Game.PetName = "sammy";
         Game.CurrentAccessory = "TopHat";
@@ -50,7 +50,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L2_StickMovesAndIdlesAndJumpsOnlyWhenAllowed()
+    public void StickMovesAndIdlesAndJumpsOnlyWhenAllowed()
     {
         Play();
         Animator animator = Go("Flossie").GetComponentInChildren<Animator>();
@@ -88,7 +88,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L3_ActionScoresAnimatesAndLocksTheControlsForTheTagTime()
+    public void ActionScoresAnimatesAndLocksTheControlsForTheTagTime()
     {
         Play();
         EasyJoystick stick = Go("Move_Turn_Joystick").GetComponent<EasyJoystick>();
@@ -117,7 +117,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L4_TouchScoresWithARisingFadingLabelAndSavesProgress()
+    public void TouchScoresWithARisingFadingLabelAndSavesProgress()
     {
         Play();
         Enter("Mouse", "CharController");
@@ -142,7 +142,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L5_KnockOver10ReportsOnTheTenthAndThePuppyWakesAndReports()
+    public void KnockOver10ReportsOnTheTenthAndThePuppyWakesAndReports()
     {
         Play();
         Assert.True(LeaderboardServices.AttemptedSignOn && PlayGameServices.isSignedIn());
@@ -172,7 +172,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L6_NameSaveAndEscapeSubmitTheScoreAndLoadHome()
+    public void NameSaveAndEscapeSubmitTheScoreAndLoadHome()
     {
         World.Load("Game");
         Game.TotalScore = 10;

@@ -6,7 +6,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-// Menu jobs M1-M13 (JOBS.md) through the example's scenes, as the host sends them.
+// The menu through the example's scenes, as the host sends them.
 public class MenuTests
 {
     const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Static;
@@ -52,7 +52,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M1_LaunchLoadsTheMenuWithSavedAndFreeItemsAndQueriesBillingOnce()
+    public void LaunchLoadsTheMenuWithSavedAndFreeItemsAndQueriesBillingOnce()
     {
         PlayerPrefsX.SetStringArray(IAPStoreManager.ItemsPurchasedPrefs, new[] { "pet_rex" });
         Engine.LoadScene("Splash");
@@ -72,7 +72,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M2_ExpansionPanelShowsUntilTheMainFileIsFetched()
+    public void ExpansionPanelShowsUntilTheMainFileIsFetched()
     {
         World.Load("PetStart");
         Assert.True(Active("UIRoot/DownloadOBBPanel"));
@@ -84,7 +84,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M3_PetsCycleWithTitleAndLockAndALockedPetOpensTheBuyPanel()
+    public void PetsCycleWithTitleAndLockAndALockedPetOpensTheBuyPanel()
     {
         World.Load("PetStart");
         Send("BackToPetStart");
@@ -103,7 +103,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M4_PlacesSeatThePetShowPropsProgressAndComingSoon()
+    public void PlacesSeatThePetShowPropsProgressAndComingSoon()
     {
         PlayerPrefs.SetFloat(Game.LevelProgressSavePrefix + "Garden1", 0.4f);
         World.Load("PetStart");
@@ -126,7 +126,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M5_AccessoriesAreWornAtTheirPointsAndALockedPlaceOpensTheBuyPanel()
+    public void AccessoriesAreWornAtTheirPointsAndALockedPlaceOpensTheBuyPanel()
     {
         World.Load("PetStart");
         Send("BackToPetStart", "ChoosePlaceStart", "PlaceSelectNext", "ChooseAccessoriesStart");
@@ -147,7 +147,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M6_StartGameShowsTheAdThenLoadsThePlaceAndALockedAccessoryOpensTheBuyPanel()
+    public void StartGameShowsTheAdThenLoadsThePlaceAndALockedAccessoryOpensTheBuyPanel()
     {
         World.Load("PetStart");
         Send("BackToPetStart", "ChoosePlaceStart", "ChooseAccessoriesStart", "AccSelectNext", "StartGame");
@@ -167,7 +167,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M7_RewardedVideoUnlocksAndSavesTheCurrentItem()
+    public void RewardedVideoUnlocksAndSavesTheCurrentItem()
     {
         World.Load("PetStart");
         Send("BackToPetStart", "PetSelectNext", "ChoosePlaceStart");
@@ -182,7 +182,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M8_UnpaidUnlockAllClosesThePanelAndTheItemStaysLocked()
+    public void UnpaidUnlockAllClosesThePanelAndTheItemStaysLocked()
     {
         World.Load("PetStart");
         Send("BackToPetStart", "PetSelectNext", "ChoosePlaceStart", "UnlockAll");
@@ -200,7 +200,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M9_PhotoIsSavedReplacedSharedAndReadBack()
+    public void PhotoIsSavedReplacedSharedAndReadBack()
     {
         World.Load("PetStart");
         Send("BackToPetStart", "ChoosePlaceStart", "ChooseAccessoriesStart", "ShowPhotoPanel");
@@ -221,7 +221,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M10_ShareFollowAndRateReachTheirTargets()
+    public void ShareFollowAndRateReachTheirTargets()
     {
         World.Load("PetStart");
         Send("ShowShare", "ShowTwitter", "ShowFacebook", "ShowLike");
@@ -237,7 +237,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M11_ScreensLogNotSignedInUntilSignInThenShow()
+    public void ScreensLogNotSignedInUntilSignInThenShow()
     {
         LeaderboardServices.AttemptedSignOn = true;
         World.Load("PetStart");
@@ -255,7 +255,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M12_SoundOffIsSavedAndStopsTheMenuMusic()
+    public void SoundOffIsSavedAndStopsTheMenuMusic()
     {
         World.Load("PetStart");
         Assert.True(Music.isPlaying);
@@ -270,7 +270,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M13_EscapeQuitsRestoreHidesAnalyticsStartsAndGameTypeLoadsGame()
+    public void EscapeQuitsRestoreHidesAnalyticsStartsAndGameTypeLoadsGame()
     {
         World.Load("PetStart");
         Assert.False(Active("UIRoot/RestorePurchasesButton"));
