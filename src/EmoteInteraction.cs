@@ -17,7 +17,7 @@ public class EmoteInteraction : Interaction
 
     private void Emote(){
         StartAudio();
-        // play emotion on charactor
+        // play emotion on character
         if(GetComponent<EmotionTrigger>() != null){
             GetComponent<EmotionTrigger>().Emote();
         }

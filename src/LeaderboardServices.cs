@@ -188,7 +188,7 @@ public class LeaderboardServices : MonoBehaviour
 				AchievementCount[achievementName]++;
 				if(AchievementCount[achievementName] == 10)
 				{
-					// report achiviement
+					// report achievement
 					ReportAchievement(achievementName);
 				}
 				Debug.Log(string.Format("HandleAchievement {0}", achievementName));

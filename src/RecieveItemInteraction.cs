@@ -23,7 +23,7 @@ public class RecieveItemInteraction : Interaction
             SpeedBubbleLabel.text = MessageText;
         }
 
-        // start the recieve animatation
+        // start the receive animation
         if(!string.IsNullOrEmpty(GiverStartAnimTrigger)){
             GetComponent<Animator>().SetTrigger(GiverStartAnimTrigger);
         }

@@ -52,7 +52,7 @@ public class RideObjectInteraction : Interaction
         }
         // set to run return animation
 		Invoke("ReturnToStart", InteractTime);
-		// set shadow to desable 
+		// set shadow to disable
 		shadowFollow.SetActive(false);
 		
 		// play animation
@@ -78,7 +78,7 @@ public class RideObjectInteraction : Interaction
 	}
 
 	void ReturnToStart(){
-		// return char back to postion and parent
+		// return char back to position and parent
 		charController.transform.position = startPoint;
 		charController.transform.eulerAngles = startRotation;
 
@@ -94,7 +94,7 @@ public class RideObjectInteraction : Interaction
         if(splineAnimator!=null && StopSplineOnFinish){
         	splineAnimator.enabled = false;
         }
-        // set joystick back to idel state
+        // set joystick back to idle state
 		charController.GetComponent<JoystickEventMecanim>().AnimIdle();
         shadowFollow.SetActive(true);
         // turn off animator

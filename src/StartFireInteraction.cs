@@ -24,7 +24,7 @@ public class StartFireInteraction : Interaction
     }
 
     void Emote(){
-        // play emotion on charactor
+        // play emotion on character
         if(GetComponent<EmotionTrigger>() != null){
             GetComponent<EmotionTrigger>().Emote();
         }
