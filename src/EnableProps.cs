@@ -9,9 +9,9 @@ public class EnableProps : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		foreach(GameObject pr in Props){
-			if(pr.tag!="NoHideTag"){
-				pr.SetActive(false);		
+		foreach(GameObject prop in Props){
+			if(prop.tag!="NoHideTag"){
+				prop.SetActive(false);		
 			}
 		}
 	}
